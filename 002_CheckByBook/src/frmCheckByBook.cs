@@ -93,7 +93,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpgilbut2011,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                     BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2002,
                     ISBN = "978-89-7560-945-9",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -108,7 +108,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpgilbut2011,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                     BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2005,
                     ISBN = "978-89-7560-962-6",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -124,7 +124,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpgilbut2011,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                     BookType = (int)BookTypeWpBrirovel2011._2011_1_Hangul2007,
                     ISBN = "978-89-7560-946-6",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -140,7 +140,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpgilbut2011,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                     BookType = (int)BookTypeWpBrirovel2011._2011_2_Hangul2005,
                     ISBN = "978-89-7560-963-3",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -156,7 +156,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpgilbut2011,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2011_14,
                     BookType = (int)BookTypeWpBrirovel2011._2011_2_Hangul2007,
                     ISBN = "978-89-7560-947-3",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -173,7 +173,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpelvilio2011,
+                    Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                     BookType = (int)BookTypeWpElvilio2011._2011_1,
                     ISBN = "978-89-01-11038-7",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -189,7 +189,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpelvilio2011,
+                    Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                     BookType = (int)BookTypeWpElvilio2011._2011_2,
                     ISBN = "978-89-01-11597-9",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -205,7 +205,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.wpelvilio2011,
+                    Series = ComhwalWpSeriesKind.WpElvilio2011_15,
                     BookType = (int)BookTypeWpElvilio2011._2011_3,
                     ISBN = "978-89-01-11598-6",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -222,7 +222,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2011,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_16,
                     BookType = (int)BookTypeComhwalBrirovel2011._2011_1_Office2003,
                     ISBN = "978-89-7560-964-0",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -244,7 +244,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2011,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_16,
                     BookType = (int)BookTypeComhwalBrirovel2011._2011_2_Office2003,
                     ISBN = "978-89-7560-965-7",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -268,7 +268,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2011_2007,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17,
                     BookType = (int)BookTypeComhwalBrirovel2011_2007._2011_1_Office2007,
                     ISBN = "978-89-7560-966-4",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -290,7 +290,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2011_2007,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17,
                     BookType = (int)BookTypeComhwalBrirovel2011_2007._2011_2_Office2007,
                     ISBN = "978-89-7560-967-1",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -314,7 +314,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalelvilio2012,
+                    Series = ComhwalWpSeriesKind.ComhwalElvilio2012_18,
                     BookType = (int)BookTypeComhwalElvilio2012._2012_1,
                     ISBN = "978-89-01-12727-9",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -336,7 +336,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalelvilio2012,
+                    Series = ComhwalWpSeriesKind.ComhwalElvilio2012_18,
                     BookType = (int)BookTypeComhwalElvilio2012._2012_2,
                     ISBN = "978-89-01-12729-3",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -359,7 +359,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2012,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2012_19,
                     BookType = (int)BookTypeComhwalBrirovel2012._2012_1,
                     ISBN = "978-89-6618-208-4",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -382,7 +382,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalgilbut2012,
+                    Series = ComhwalWpSeriesKind.ComhwalBrirovel2012_19,
                     BookType = (int)BookTypeComhwalBrirovel2012._2012_2,
                     ISBN = "978-89-6618-209-1",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -406,7 +406,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalwpgilbut2012,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2012_20,
                     BookType = (int)BookTypeWpBrirovel2012._2012_1_Hangul2005,
                     ISBN = "978-89-6618-204-6",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -428,7 +428,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalwpgilbut2012,
+                    Series = ComhwalWpSeriesKind.WpBrirovel2012_20,
                     BookType = (int)BookTypeWpBrirovel2012._2012_1_Hangul2007,
                     ISBN = "978-89-6618-205-3",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -451,7 +451,7 @@ namespace CheckByBook
             _aInfo.Add(
                 new SBookInfo
                 {
-                    Series = ComhwalWpSeriesKind.comhwalwpelvilio2012,
+                    Series = ComhwalWpSeriesKind.WpElvilio2012_21,
                     BookType = (int)BookTypeWpElvilio2012._2012_1,
                     ISBN = "978-89-01-12732-3",
                     aPrevValueNext = new List<SPrevValueNext>
@@ -477,29 +477,29 @@ namespace CheckByBook
 
             switch (CPublisherXml.Series)
             {
-                case ComhwalWpSeriesKind.wpgilbut2011:
+                case ComhwalWpSeriesKind.WpBrirovel2011_14:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpBrirovel2011));
                     break;
-                case ComhwalWpSeriesKind.wpelvilio2011:
+                case ComhwalWpSeriesKind.WpElvilio2011_15:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpElvilio2011));
                     break;
 
-                case ComhwalWpSeriesKind.comhwalgilbut2011:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2011_16:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2011));
                     break;
-                case ComhwalWpSeriesKind.comhwalgilbut2011_2007:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2011_2007_17:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2011_2007));
                     break;
-                case ComhwalWpSeriesKind.comhwalelvilio2012:
+                case ComhwalWpSeriesKind.ComhwalElvilio2012_18:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalElvilio2012));
                     break;
-                case ComhwalWpSeriesKind.comhwalgilbut2012:
+                case ComhwalWpSeriesKind.ComhwalBrirovel2012_19:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeComhwalBrirovel2012));
                     break;
-                case ComhwalWpSeriesKind.comhwalwpgilbut2012:
+                case ComhwalWpSeriesKind.WpBrirovel2012_20:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpBrirovel2012));
                     break;
-                case ComhwalWpSeriesKind.comhwalwpelvilio2012:
+                case ComhwalWpSeriesKind.WpElvilio2012_21:
                     aEnumValueNameDescription = CReflection.GetAllEnumValueNameDescription(typeof(BookTypeWpElvilio2012));
                     break;
                 default:

@@ -8,6 +8,7 @@
  * fetches an address from a remote page and matches it against fixed ranges.
  */
 using JalbeZa;
+using Microsoft.VisualBasic;
 using System;
 using System.Collections.Generic;
 

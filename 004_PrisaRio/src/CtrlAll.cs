@@ -118,6 +118,15 @@ namespace PrisaRio
             mSiteMapTitleListForChildOfHome = SiteMapTitleListForChildOfHome;
         }
 
+        /// <summary>
+        /// For sites without friend-login, remote data or home site map settings: those six are
+        /// left empty.
+        /// </summary>
+        public SiteKindsAttribute(int Seq, string Description, string SiteUrl, string SiteUrlTest, string SiteIp, string ContactName, string ContactEmail, string ContactTel, bool UseEmailAuth, bool UseInvitation, bool UseJumin, bool CheckLess14, bool CheckRealName, bool AllowAdultOnly, bool FriendOnlySite)
+            : this(Seq, Description, SiteUrl, SiteUrlTest, SiteIp, ContactName, ContactEmail, ContactTel, UseEmailAuth, UseInvitation, UseJumin, CheckLess14, CheckRealName, AllowAdultOnly, FriendOnlySite, "", "", false, false, "", "")
+        {
+        }
+
         public int Seq
         {
             get { return mSeq; }

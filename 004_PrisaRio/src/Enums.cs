@@ -13,6 +13,8 @@ namespace PrisaRio
         Comhwal = 11,
         [Description("워드 채점")]
         Wp = 12,
+        [Description("컴활 워드 채점")]
+        ComhwalWp = 13,
     }
 
     public enum ComhwalWpSeriesKind

@@ -131,6 +131,8 @@ namespace MiraRa {
                 }
             }
 
+            response.Close();
+
             if (ResultEventArgs.FileContent != null) {
                 _FileContentOld = ResultEventArgs.FileContent;
             }
