@@ -137,6 +137,37 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void GetSameShapeDifferenctAscii_MapsLaterCharactersToTheFirstOfTheSameShape_AtMost5Each()
+        {
+            System.Collections.Hashtable Found = CImage.GetSameShapeDifferenctAscii();
+            Assert.NotEmpty(Found);
+            System.Collections.Generic.Dictionary<char, int> Count = new System.Collections.Generic.Dictionary<char, int>();
+            foreach (System.Collections.DictionaryEntry Pair in Found)
+            {
+                char Later = (char)Pair.Key, First = (char)Pair.Value;
+                Assert.True(First <= Later);
+                Count[First] = (Count.ContainsKey(First) ? Count[First] : 0) + 1;
+                if (Count.Count <= 20)
+                    Assert.Equal(Shape(First), Shape(Later));
+            }
+            Assert.InRange(System.Linq.Enumerable.Max(Count.Values), 1, 5);
+        }
+
+        static string Shape(char C)
+        {
+            using (Bitmap Bm = new Bitmap(30, 30))
+            using (Graphics G = Graphics.FromImage(Bm))
+            {
+                G.DrawString(C.ToString(), new Font("굴림", 9), Brushes.Black, 0, 0);
+                System.Text.StringBuilder Opaque = new System.Text.StringBuilder();
+                for (int x = 0; x < 30; x++)
+                    for (int y = 0; y < 30; y++)
+                        Opaque.Append(Bm.GetPixel(x, y).A == 255 ? '#' : '.');
+                return Opaque.ToString();
+            }
+        }
+
+        [Fact]
         public void ChangeColor_ReplacesExactlyTheMatchingPixels_AndWritesNothingWhenNoneMatch()
         {
             string Src = Temp(".png"), Dest = Temp(".png");

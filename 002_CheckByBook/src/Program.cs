@@ -11,7 +11,6 @@ namespace CheckByBook
         [STAThread]
         static int Main()
         {
-            Application.EnableVisualStyles();
             return new frmCheckByBook().ShowDialog() == DialogResult.OK ? 1 : 0;
         }
     }
