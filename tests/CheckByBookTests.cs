@@ -62,12 +62,20 @@ namespace Backend.Tests
             }
             System.IO.File.WriteAllText(Path.Combine(Folder, "Publisher.xml"), "<Publisher><SeriesSeq>99</SeriesSeq></Publisher>");
 
-            using (Process CheckByBook = Start(Folder))
+            try
             {
-                Desktop.WaitFor(N => N == "알림");
-                Desktop.Click(Desktop.WaitFor(N => N == "OK"));
-                Assert.True(CheckByBook.WaitForExit(20000));
-                Assert.Equal(0, CheckByBook.ExitCode);
+                using (Process CheckByBook = Start(Folder))
+                {
+                    Desktop.WaitFor(N => N == "알림");
+                    Desktop.Click(Desktop.WaitFor(N => N == "OK"));
+                    Assert.True(CheckByBook.WaitForExit(20000));
+                    Assert.Equal(0, CheckByBook.ExitCode);
+                }
+            }
+            finally
+            {
+                Desktop.EndCheckByBook();
+                Directory.Delete(Folder, true);
             }
         }
     }

@@ -17,6 +17,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    [Collection("Site")]
     public class MiraRaTests : IDisposable
     {
         public void Dispose()

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    [Collection("Site")]
     public class PrisaRioTests
     {
         // Job 8: the data client for the site's Select page.

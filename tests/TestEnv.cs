@@ -25,20 +25,29 @@ namespace Backend.Tests
     {
         public const string Url = "http://www.gradingsite.example";
         public static string Store;
+        static Process mServer;
         static WebProxy mProxy;
+
+        public static void Start()
+        {
+            int Port = FreePort();
+            Store = Path.Combine(Path.GetTempPath(), "grading_site_" + Guid.NewGuid().ToString("N"));
+            string Script = Path.Combine(RepoRoot(), "stubs", "grading_site.py");
+            mServer = Process.Start(new ProcessStartInfo("python3", "\"" + Script + "\" " + Port + " \"" + Store + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            mServer.StandardOutput.ReadLine();
+            mProxy = new WebProxy("127.0.0.1", Port);
+        }
+
+        public static void Stop()
+        {
+            mServer.Kill();
+            mServer.WaitForExit();
+            if (Directory.Exists(Store))
+                Directory.Delete(Store, true);
+        }
 
         public static void Up()
         {
-            if (mProxy == null)
-            {
-                int Port = FreePort();
-                Store = Path.Combine(Path.GetTempPath(), "grading_site_" + Guid.NewGuid().ToString("N"));
-                string Script = Path.Combine(RepoRoot(), "stubs", "grading_site.py");
-                Process Server = Process.Start(new ProcessStartInfo("python3", "\"" + Script + "\" " + Port + " \"" + Store + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-                Server.StandardOutput.ReadLine();
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => Server.Kill();
-                mProxy = new WebProxy("127.0.0.1", Port);
-            }
             WebRequest.DefaultWebProxy = mProxy;
         }
 
@@ -63,6 +72,24 @@ namespace Backend.Tests
                 Dir = Path.GetDirectoryName(Dir.TrimEnd('/'));
             return Dir;
         }
+    }
+
+    public class SiteFixture : IDisposable
+    {
+        public SiteFixture()
+        {
+            Site.Start();
+        }
+
+        public void Dispose()
+        {
+            Site.Stop();
+        }
+    }
+
+    [CollectionDefinition("Site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture>
+    {
     }
 
     /// <summary>
