@@ -28,44 +28,46 @@ namespace Backend.Tests
         const int SiteKindBrirovel = 4;
 
         // Job 2: the notice of the day, from the grading site.
+        class Popup
+        {
+            public int Shown;
+            public DateTime Now;
+            public bool NotToday, IsExpired;
+        }
+
+        static Popup ShowDesignPopup(ComhwalWpSeriesKind Series, DateTime DateForNotToday, Action<frmDesignPopup> OnShown)
+        {
+            Popup Result = new Popup();
+            using (Ui.WhenShown<frmDesignPopup>(F => { Result.Shown++; OnShown(F); }))
+                CComhwalWp.ShowDesignPopup(SiteKindBrirovel, (int)Series, DateForNotToday, out Result.Now, out Result.NotToday, out Result.IsExpired);
+            return Result;
+        }
+
         [Fact]
         public void ShowDesignPopup_ShowsTheNotice_AndNotTodayWhenTicked()
         {
             Site.Up();
-            int Shown = 0;
-            using (Ui.WhenShown<frmDesignPopup>(F =>
+            Popup Result = ShowDesignPopup(ComhwalWpSeriesKind.WpBrirovel2011_14, DateTime.MinValue, F =>
             {
-                Shown++;
                 ((CheckBox)F.Controls.Find("chkNotToday", true)[0]).Checked = true;
                 ((Button)F.Controls.Find("btnClose", true)[0]).PerformClick();
-            }))
-            {
-                DateTime Now;
-                bool NotToday, IsExpired;
-                CComhwalWp.ShowDesignPopup(SiteKindBrirovel, (int)ComhwalWpSeriesKind.WpBrirovel2011_14, DateTime.MinValue, out Now, out NotToday, out IsExpired);
+            });
 
-                Assert.Equal(1, Shown);
-                Assert.True(NotToday);
-                Assert.False(IsExpired);
-                Assert.InRange(Now, DateTime.Now.AddMinutes(-1), DateTime.Now);
-            }
+            Assert.Equal(1, Result.Shown);
+            Assert.True(Result.NotToday);
+            Assert.False(Result.IsExpired);
+            Assert.InRange(Result.Now, DateTime.Now.AddMinutes(-1), DateTime.Now);
         }
 
         [Fact]
         public void ShowDesignPopup_DismissedTodayShowsNothing_ButAnEndingNoticeStillExpires()
         {
             Site.Up();
-            int Shown = 0;
-            using (Ui.WhenShown<frmDesignPopup>(F => { Shown++; F.Close(); }))
-            {
-                DateTime Now;
-                bool NotToday, IsExpired;
-                CComhwalWp.ShowDesignPopup(SiteKindBrirovel, (int)ComhwalWpSeriesKind.WpElvilio2011_15, DateTime.Now, out Now, out NotToday, out IsExpired);
+            Popup Result = ShowDesignPopup(ComhwalWpSeriesKind.WpElvilio2011_15, DateTime.Now, F => F.Close());
 
-                Assert.Equal(0, Shown);
-                Assert.False(NotToday);
-                Assert.True(IsExpired);
-            }
+            Assert.Equal(0, Result.Shown);
+            Assert.False(Result.NotToday);
+            Assert.True(Result.IsExpired);
         }
 
         [Fact]
@@ -74,13 +76,12 @@ namespace Backend.Tests
             string Log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Error.log");
             File.Delete(Log);
             Site.Down();
-            DateTime Now;
-            bool NotToday, IsExpired;
-            CComhwalWp.ShowDesignPopup(SiteKindBrirovel, (int)ComhwalWpSeriesKind.WpBrirovel2011_14, DateTime.MinValue, out Now, out NotToday, out IsExpired);
+            Popup Result = ShowDesignPopup(ComhwalWpSeriesKind.WpBrirovel2011_14, DateTime.MinValue, F => F.Close());
 
             Assert.Contains("WebException", File.ReadAllText(Log));
-            Assert.False(NotToday);
-            Assert.False(IsExpired);
+            Assert.Equal(0, Result.Shown);
+            Assert.False(Result.NotToday);
+            Assert.False(Result.IsExpired);
         }
 
         // Job 3: the book check, through CheckByBook.exe beside the program. Under the test host, Mono

@@ -15,18 +15,17 @@ namespace JalbeZa
     /// (IsGet이면 쿼리 문자열, 아니면 POST 폼)
     /// 응답: &lt;Result&gt;&lt;Row 열이름="값" .../&gt;...&lt;ParamOut Name="@이름" Value="값"/&gt;&lt;/Result&gt;,
     /// 오류이면 &lt;Result ErrMsg="메세지"/&gt;
+    /// UrlUpdate(Update 페이지)를 쓰는 멤버는 아직 아무도 부르지 않으므로 보관하지 않는다.
     /// </summary>
     public class CXmlClient
     {
         private string mUrlSelect;
-        private string mUrlUpdate;
         private string mDbName;
         private bool mIsGet;
 
         public CXmlClient(string UrlSelect, string UrlUpdate, string DbName, bool IsGet)
         {
             mUrlSelect = UrlSelect;
-            mUrlUpdate = UrlUpdate;
             mDbName = DbName;
             mIsGet = IsGet;
         }
