@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using JalbeZa;
@@ -130,11 +131,23 @@ namespace Backend.Tests
             Assert.Equal("둘째", Lines[5]);
         }
 
-        // Job 15: no SQL Server runs here; the connection is tried for real.
+        // Job 15, on the stand-in SQL Server (stubs/sql_server.py) at localhost's default port.
         [Fact]
-        public void GetConnection_OpensOnLocalhost()
+        public void GetConnection_OpensOnLocalhost_AndIsRefusedAWrongPassword()
         {
-            Assert.Throws<SqlException>(() => CConnection.GetConnection("password"));
+            Process Server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Site.RepoRoot(), "stubs", "sql_server.py") + "\" Password1") { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                Server.StandardOutput.ReadLine();
+                using (SqlConnection Conn = CConnection.GetConnection("Exam", "Password1"))
+                    Assert.Equal(new object[] { ConnectionState.Open, "Exam" }, new object[] { Conn.State, Conn.Database });
+                Assert.Contains("Login failed", Assert.Throws<SqlException>(() => CConnection.GetConnection("Password2")).Message);
+            }
+            finally
+            {
+                Server.Kill();
+                Server.WaitForExit();
+            }
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Backend.Tests
             return Port;
         }
 
-        static string RepoRoot()
+        public static string RepoRoot()
         {
             string Dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(Dir, "stubs", "grading_site.py")))
