@@ -135,10 +135,9 @@ namespace Backend.Tests
         [Fact]
         public void GetConnection_OpensOnLocalhost_AndIsRefusedAWrongPassword()
         {
-            Process Server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Site.RepoRoot(), "stubs", "sql_server.py") + "\" Password1") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process Server = Site.StartStub("sql_server.py", "Password1");
             try
             {
-                Server.StandardOutput.ReadLine();
                 using (SqlConnection Conn = CConnection.GetConnection("Exam", "Password1"))
                     Assert.Equal(new object[] { ConnectionState.Open, "Exam" }, new object[] { Conn.State, Conn.Database });
                 Assert.Contains("Login failed", Assert.Throws<SqlException>(() => CConnection.GetConnection("Password2")).Message);

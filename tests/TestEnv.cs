@@ -32,10 +32,16 @@ namespace Backend.Tests
         {
             int Port = FreePort();
             Store = Path.Combine(Path.GetTempPath(), "grading_site_" + Guid.NewGuid().ToString("N"));
-            string Script = Path.Combine(RepoRoot(), "stubs", "grading_site.py");
-            mServer = Process.Start(new ProcessStartInfo("python3", "\"" + Script + "\" " + Port + " \"" + Store + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            mServer.StandardOutput.ReadLine();
+            mServer = StartStub("grading_site.py", Port + " \"" + Store + "\"");
             mProxy = new WebProxy("127.0.0.1", Port);
+        }
+
+        /// <summary>Starts a stand-in from stubs/ and waits for the line it prints once it listens.</summary>
+        public static Process StartStub(string Script, string Args)
+        {
+            Process Stub = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(RepoRoot(), "stubs", Script) + "\" " + Args) { UseShellExecute = false, RedirectStandardOutput = true });
+            Stub.StandardOutput.ReadLine();
+            return Stub;
         }
 
         public static void Stop()
@@ -65,7 +71,7 @@ namespace Backend.Tests
             return Port;
         }
 
-        public static string RepoRoot()
+        static string RepoRoot()
         {
             string Dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(Dir, "stubs", "grading_site.py")))
