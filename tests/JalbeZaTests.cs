@@ -188,6 +188,11 @@ namespace Backend.Tests
             string None = Temp(".png");
             CImage.ChangeColor(Src, None, Color.FromArgb(255, 1, 2, 3), Color.Black);
             Assert.False(File.Exists(None));
+
+            // a named color matches its pixel value, and the source can be its own destination
+            CImage.ChangeColor(Src, Src, Color.Blue, Color.Lime);
+            using (Bitmap Changed = new Bitmap(Src))
+                Assert.Equal(15, CountPixels(Changed, Color.Lime));
         }
 
         [Fact]

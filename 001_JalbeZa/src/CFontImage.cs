@@ -44,6 +44,7 @@ namespace JalbeZa
             {
                 Graphics g = Graphics.FromImage(bm);
                 Draw(g);
+                g.Dispose();
 
                 // An empty path selects response output; the public wrappers pass either a real
                 // path or "" together with a response.
@@ -83,6 +84,7 @@ namespace JalbeZa
 
             bm.Dispose();
             g.Dispose();
+            File.Delete(sTempFile);
 
             // The size is rounded to the nearest pixel, so a width of 10.4 becomes 10 and can clip
             // the edge of the last glyph.
@@ -101,6 +103,7 @@ namespace JalbeZa
 
             Brush b = new SolidBrush(mColor);
             g.DrawString(mText, mFont, b, 0.0f, 0.0f);
+            b.Dispose();
         }
     }
 }

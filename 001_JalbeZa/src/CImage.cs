@@ -75,6 +75,7 @@ namespace JalbeZa
                     }
             }
 
+            bmp_src.Dispose();
             return bmp_dest;
         }
 
@@ -102,6 +103,7 @@ namespace JalbeZa
                 Graphics g = Graphics.FromImage(bm);
                 char c = (char)i;
                 g.DrawString(c.ToString(), f, b, 0, 0);
+                g.Dispose();
 
                 StringBuilder sb = new StringBuilder();
                 for (int x = 0, w = bm.Size.Width; x < w; x++)
@@ -116,6 +118,7 @@ namespace JalbeZa
                 }
 
                 string sShapeString = sb.ToString();
+                bm.Dispose();
 
                 // The first character to give a shape becomes its key, and every later character
                 // with the same shape is mapped back to it.
@@ -145,7 +148,8 @@ namespace JalbeZa
         }
         public static void ChangeColor(string FullPathSrc, string FullPathDest, Color ColorSrc, Color ColorDest)
         {
-            Bitmap bm = (Bitmap)System.Drawing.Image.FromFile(FullPathSrc);
+            // Read from memory so the source file is not held open and can also be the destination.
+            Bitmap bm = (Bitmap)System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(FullPathSrc)));
             int w = bm.Size.Width, h = bm.Size.Height;
 
             bool bFound = false;
@@ -153,9 +157,8 @@ namespace JalbeZa
             {
                 for (int x = 0; x < w; x++)
                 {
-                    // Matching is exact on ARGB; Color equality also compares named state, so a
-                    // named color can fail to match the same pixel value.
-                    if (bm.GetPixel(x, y) == ColorSrc)
+                    // Matching is exact on ARGB, so a named color matches the same pixel value.
+                    if (bm.GetPixel(x, y).ToArgb() == ColorSrc.ToArgb())
                     {
                         bFound = true;
                         bm.SetPixel(x, y, ColorDest);
@@ -167,6 +170,7 @@ namespace JalbeZa
             // was made.
             if (bFound)
                 bm.Save(FullPathDest);
+            bm.Dispose();
         }
 
         public static void SaveToResponse(System.Drawing.Imaging.ImageFormat ifmt, System.Drawing.Image img)

@@ -84,6 +84,7 @@ namespace JalbeZa
                     Pen p = GetPen(b);
                     // A sweep of 180 to 270 degrees is the top-left quarter of the ellipse.
                     g.DrawArc(p, r, 180, 90);
+                    p.Dispose();
                 }
             }
 
@@ -92,8 +93,12 @@ namespace JalbeZa
             // fill meet without a gap.
             Rectangle rect = GetRectForCircle(SizeSum, BoxWidth, BoxHeight, 0);
             g.FillPie(br, rect, 180, 90);
+            br.Dispose();
+            g.Dispose();
 
-            return CropAndRotate(bm, BoxWidth, BoxHeight, CornerType);
+            Image img = CropAndRotate(bm, BoxWidth, BoxHeight, CornerType);
+            bm.Dispose();
+            return img;
         }
         private static Image CropAndRotate(Bitmap bm, int BoxWidth, int BoxHeight, CornerType CornerType)
         {
@@ -200,6 +205,7 @@ namespace JalbeZa
                         Prev += b.Width;
 
                         g.DrawLine(p, p1, p2);
+                        p.Dispose();
                     }
                 }
             }

@@ -57,7 +57,7 @@ namespace JalbeZa
                 catch (Exception excp)
                 {
                     ErrMsgIs = excp.Message;
-                    return "";
+                    continue;
                 }
 
                 if (Toc.ToUpper().IndexOf("%ERROR%") != -1)
@@ -93,13 +93,14 @@ namespace JalbeZa
                 return null;
             }
 
-            CUpdateInfo[] aUI = new CUpdateInfo[1000];
+            CUpdateInfo[] aUI;
             int UICount = -1;
 
             XmlDocument xml = new XmlDocument();
 
             xml.LoadXml(Toc);
             XmlElement elemRoot = xml.DocumentElement;
+            aUI = new CUpdateInfo[elemRoot.ChildNodes.Count];
             int loopTo = elemRoot.ChildNodes.Count - 1;
 
             for (int i = 0; i <= loopTo; i++)
@@ -352,7 +353,8 @@ namespace JalbeZa
                             FastZip zip = new FastZip();
                             zip.ExtractZip(PathFileZipTemp, System.IO.Path.GetDirectoryName(ui.PathFileToUpdate), "");
 
-                            System.IO.File.Copy(PathFileZipTemp, ui.PathFileToUpdate);
+                            System.IO.File.Copy(PathFileZipTemp, ui.PathFileToUpdate, true);
+                            System.IO.File.Delete(PathFileZipTemp);
                         }
                         catch (Exception)
                         {
@@ -890,42 +892,57 @@ namespace JalbeZa
         private static void CreateZip(string ZipFullPath, string SourceFolder, bool Recurse, string FileFilter, string[] aDisallowedFile)
         {
             string[] aPathFile = System.IO.Directory.GetFiles(SourceFolder,
-            FileFilter, SearchOption.AllDirectories);
+            FileFilter, Recurse ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
 
             ZipNameTransform trans = new ZipNameTransform(true);
             Crc32 cr = new Crc32();
             ZipOutputStream z = new ZipOutputStream(System.IO.File.Create(ZipFullPath));
+            System.IO.FileStream fs = null;
 
             z.SetLevel(6);
 
-            foreach (var PathFile in aPathFile)
+            try
             {
-                if ((!GetAllowedForUpdate(PathFile, aDisallowedFile)))
+                foreach (var PathFile in aPathFile)
                 {
-                    continue;
+                    if ((!GetAllowedForUpdate(PathFile, aDisallowedFile)))
+                    {
+                        continue;
+                    }
+
+                    fs = System.IO.File.OpenRead(PathFile);
+
+                    byte[] buffer = new byte[fs.Length];
+
+                    fs.Read(buffer, 0, buffer.Length);
+
+                    ZipEntry entry = new ZipEntry(trans.TransformFile(PathFile));
+                    entry.DateTime = DateTime.Now;
+                    entry.Size = fs.Length;
+                    fs.Close();
+
+                    cr.Reset();
+                    cr.Update(buffer);
+                    entry.Crc = cr.Value;
+
+                    z.PutNextEntry(entry);
+
+                    z.Write(buffer, 0, buffer.Length);
                 }
-
-                System.IO.FileStream fs = System.IO.File.OpenRead(PathFile);
-
-                byte[] buffer = new byte[fs.Length];
-
-                fs.Read(buffer, 0, buffer.Length);
-
-                ZipEntry entry = new ZipEntry(trans.TransformFile(PathFile));
-                entry.DateTime = DateTime.Now;
-                entry.Size = fs.Length;
-                fs.Close();
-
-                cr.Reset();
-                cr.Update(buffer);
-                entry.Crc = cr.Value;
-
-                z.PutNextEntry(entry);
-
-                z.Write(buffer, 0, buffer.Length);
+                z.Finish();
+                z.Close();
             }
-            z.Finish();
-            z.Close();
+            catch (Exception)
+            {
+                //읽지 못한 파일이 있으면 스트림을 닫고, 덜 만든 zip은 지운다.
+                if ((fs != null))
+                {
+                    fs.Close();
+                }
+                z.Close();
+                System.IO.File.Delete(ZipFullPath);
+                throw;
+            }
         }
     }
 }
