@@ -83,6 +83,8 @@ namespace PrisaRio
             CNet NetTool = new CNet();
             NetTool.DownloadFile(Url, FullPathToSave, true);
             SaveToCacheMdb(Url, FullPathToSave);
+
+            File.Delete(FullPathToSave);
         }
 
         public string GetCachedInternetFullPath(string Url)
@@ -107,6 +109,7 @@ namespace PrisaRio
             else
             {
                 DataTable dt = CDataTable.ReadXml(FullPath);
+                File.Delete(FullPath);
                 return dt;
             }
         }
@@ -157,6 +160,8 @@ namespace PrisaRio
             Rs.Find(Criteria, 0, SearchDirectionEnum.adSearchForward, Type.Missing);
             if (Rs.EOF)
             {
+                Rs.Close();
+                conn.Close();
                 throw new Exception(Criteria + " 조건에 해당하는 행이 없습니다.");
             }
             Rs.Delete(AffectEnum.adAffectCurrent);

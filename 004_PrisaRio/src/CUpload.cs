@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -16,6 +17,7 @@ namespace PrisaRio
             public const string UrlPopImage = "/tool/pop_image.aspx";
             public const string UrlUserFiles = "/ckfinder/userfiles/";
             public const string UrlUserFilesMp3 = "/ckfinder/userfiles/mp3/";
+            public const string UrlPublicData = "/PublicData/";
         }
 
         public static string GetFolderByUploadType(UploadTypes UploadType)
@@ -137,6 +139,10 @@ namespace PrisaRio
                         {
                             throw new Exception(FullPathDestHttp + " 경로가 " + FolderDestInUrl + " 폴더 밖에 있습니다.");
                         }
+                        if (!IsPublicHost(UrlSrc))
+                        {
+                            throw new Exception(UrlSrc + " 주소가 내부 네트워크를 가리킵니다.");
+                        }
 
                         sb.Append(m.Value.Replace(UrlSrc, UrlDest));
                         Stream st = CNet.GetStreamFromUrl(UrlSrc);
@@ -159,6 +165,11 @@ namespace PrisaRio
                             && !IsInFolder(FullPathSrc, Server.MapPath(Const.UrlUserFiles)))
                         {
                             throw new Exception(FullPathSrc + " 경로가 " + Const.UrlUserFiles + " 폴더 밖에 있습니다.");
+                        }
+                        if (CLang.In(CopyType, new object[] { CopyImgSrcTypes.MoveAllImgSrc, CopyImgSrcTypes.CopyAllImgSrc })
+                            && !IsInFolder(FullPathSrc, Server.MapPath(Const.UrlUserFiles)) && !IsInFolder(FullPathSrc, Server.MapPath(Const.UrlPublicData)))
+                        {
+                            throw new Exception(FullPathSrc + " 경로가 " + Const.UrlUserFiles + " 또는 " + Const.UrlPublicData + " 폴더 밖에 있습니다.");
                         }
                         try
                         {
@@ -203,6 +214,22 @@ namespace PrisaRio
         {
             string Folder = Path.GetFullPath(FolderFullPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return Path.GetFullPath(FullPath).StartsWith(Folder, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool IsPublicHost(string Url)
+        {
+            foreach (IPAddress Address in Dns.GetHostAddresses(new Uri(Url).DnsSafeHost))
+            {
+                IPAddress Ip = Address.IsIPv4MappedToIPv6 ? Address.MapToIPv4() : Address;
+                byte[] aByte = Ip.GetAddressBytes();
+                if (IPAddress.IsLoopback(Ip) || Ip.IsIPv6LinkLocal || Ip.IsIPv6SiteLocal || (aByte.Length == 16 && (aByte[0] & 0xFE) == 0xFC)
+                    || (aByte.Length == 4 && (aByte[0] == 0 || aByte[0] == 10 || (aByte[0] == 172 && aByte[1] >= 16 && aByte[1] <= 31)
+                        || (aByte[0] == 192 && aByte[1] == 168) || (aByte[0] == 169 && aByte[1] == 254))))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public static string CopyImgSrcBackground(string Html, CopyImgSrcTypes CopyType, UploadTypes Type, bool UseOriginalName)
