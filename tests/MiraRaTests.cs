@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -216,6 +217,33 @@ namespace Backend.Tests
             Ui.PumpUntil(() => Completed.Count == 3);
             Assert.False(Completed[2].IsSuccess);
             Assert.Equal("원본 파일이 없습니다.", Completed[2].ErrMsg);
+        }
+
+        // An error status or a refused connection comes to OnErrorRaised, not down the program, and frees
+        // its connection: more failures than the two connections allowed to a host, then an upload.
+        [Fact]
+        public void UploadAndCopy_ReportAnErrorStatusOrARefusedConnection_AndTheNextUploadStillGoes()
+        {
+            CUploadClient Client = NewUploadClient();
+            List<Exception> Errors = new List<Exception>();
+            Client.OnErrorRaised = State => Errors.Add(((CErrorRaisedEventArgs)State).ex);
+            Client.UploadFile(Site.Url + "/none", UploadTypes.Temp, 40, "d.bin", new byte[] { 1 });
+            Ui.PumpUntil(() => Errors.Count == 1);
+            Client.CopyUploaded(Site.Url + "/none", UploadTypes.Temp, 40, 41);
+            Ui.PumpUntil(() => Errors.Count == 2);
+            Client.UploadFile(Site.Url + "/none", UploadTypes.Temp, 40, "d.bin", new byte[] { 1 });
+            Ui.PumpUntil(() => Errors.Count == 3);
+            Assert.All(Errors, E => Assert.Equal(WebExceptionStatus.ProtocolError, ((WebException)E).Status));
+
+            Site.Down();
+            Client.UploadFile(Site.Url, UploadTypes.Temp, 40, "d.bin", new byte[] { 1 });
+            Ui.PumpUntil(() => Errors.Count == 4);
+            Assert.Equal(WebExceptionStatus.ConnectFailure, ((WebException)Errors[3]).Status);
+
+            Site.Up();
+            Client.UploadFile(Site.Url, UploadTypes.Temp, 40, "d.bin", new byte[] { 1 });
+            Ui.PumpUntil(() => Completed.Count == 1);
+            Assert.True(Completed[0].IsSuccess);
         }
 
         // Job 7: the message, and the link that opens the site for this kind of program. Mono here cannot

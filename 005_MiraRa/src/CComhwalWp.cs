@@ -35,6 +35,7 @@ namespace MiraRa {
                 if (!indcutIs) {
                     frmDesignPopup Fdp = new frmDesignPopup(Caption, Content);
                     DialogResult dr = Fdp.ShowDialog();
+                    Fdp.Dispose();
                     if (dr == DialogResult.Yes) {
                         NotTodayIs = true;
                     }

@@ -35,7 +35,7 @@ namespace MiraRa {
         }
         public void UploadFile(string UrlServer, UploadTypes UploadType, int Seq, string FileName, byte[] FileContent, object Tag) {
             string ReqUrl = UrlServer + "/tool/Upload.aspx";
-            mUrl = string.Concat(ReqUrl, "?UploadType=", UploadType.ToString(), "&Seq=", Seq.ToString(), "&FileName=", FileName);
+            mUrl = string.Concat(ReqUrl, "?UploadType=", UploadType.ToString(), "&Seq=", Seq.ToString(), "&FileName=", Uri.EscapeDataString(FileName));
 
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new System.Uri(mUrl));
             request.ContentType = "application/x-www-form-urlencoded";
@@ -73,11 +73,12 @@ namespace MiraRa {
             MySendInfo sendInfo = (MySendInfo)asyncResult.AsyncState;
             HttpWebRequest request = sendInfo.Request;
 
-            Stream stream = request.EndGetRequestStream(asyncResult);
             try {
+                Stream stream = request.EndGetRequestStream(asyncResult);
                 stream.Write(sendInfo.FileContent, 0, sendInfo.FileContent.Length);
                 stream.Close();
             } catch (Exception ex) {
+                request.Abort();
                 if (OnErrorRaised != null) {
                     mSyncContext.Post(OnErrorRaised, new CErrorRaisedEventArgs { ex = ex });
                 }
@@ -90,7 +91,19 @@ namespace MiraRa {
             MySendInfo sendInfo = (MySendInfo)asyncResult.AsyncState;
             HttpWebRequest request = sendInfo.Request;
 
-            HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(asyncResult);
+            HttpWebResponse response;
+            try {
+                response = (HttpWebResponse)request.EndGetResponse(asyncResult);
+            } catch (Exception ex) {
+                WebException wex = ex as WebException;
+                if (wex != null && wex.Response != null) {
+                    wex.Response.Close();
+                }
+                if (OnErrorRaised != null) {
+                    mSyncContext.Post(OnErrorRaised, new CErrorRaisedEventArgs { ex = ex });
+                }
+                return;
+            }
             Stream stream = response.GetResponseStream();
 
             CUploadClientEventArgs ResultEventArgs = new CUploadClientEventArgs();
