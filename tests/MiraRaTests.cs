@@ -219,8 +219,8 @@ namespace Backend.Tests
             Assert.Equal("원본 파일이 없습니다.", Completed[2].ErrMsg);
         }
 
-        // An error status or a refused connection comes to OnErrorRaised, not down the program, and frees
-        // its connection: more failures than the two connections allowed to a host, then an upload.
+        // An error status or a refused connection comes to OnErrorRaised, not down the program, and the
+        // next upload still goes.
         [Fact]
         public void UploadAndCopy_ReportAnErrorStatusOrARefusedConnection_AndTheNextUploadStillGoes()
         {
