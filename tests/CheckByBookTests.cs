@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
-    /// <summary>Job 1: CheckByBook.exe run as the grading program runs it, answered through its window.</summary>
+    /// <summary>CheckByBook.exe run as the grading program runs it, answered through its window.</summary>
     public class CheckByBookTests : IDisposable
     {
         public void Dispose()

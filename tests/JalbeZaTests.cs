@@ -31,7 +31,6 @@ namespace Backend.Tests
             return C.R >= 240 && C.G >= 240 && C.B >= 240;
         }
 
-        // Job 16
         [Fact]
         public void FontImage_SavesTheTextAtItsMeasuredSize_ToFilesAndResponses()
         {
@@ -66,7 +65,6 @@ namespace Backend.Tests
             Assert.Equal("GIF8", System.Text.Encoding.ASCII.GetString(Worker.Body.ToArray(), 0, 4));
         }
 
-        // Job 17
         [Fact]
         public void GetNewFont_ChangesOnlyTheNamedProperty()
         {
@@ -104,7 +102,6 @@ namespace Backend.Tests
             }
         }
 
-        // Job 18
         [Fact]
         public void GetImageFormatByExt_IgnoresTheDotAndCase()
         {
@@ -206,7 +203,6 @@ namespace Backend.Tests
             HttpContext.Current = null;
         }
 
-        // Job 19
         static CRoundBorder Border(int Width, Color C, DashStyle Style = DashStyle.Solid)
         {
             return new CRoundBorder { Width = Width, Color = C, DashStyle = Style };

@@ -28,7 +28,7 @@ namespace Backend.Tests
 
         const int SiteKindBrirovel = 4;
 
-        // Job 2: the notice of the day, from the grading site.
+        // The notice of the day, from the grading site.
         class Popup
         {
             public int Shown;
@@ -85,7 +85,7 @@ namespace Backend.Tests
             Assert.False(Result.IsExpired);
         }
 
-        // Job 3: the book check, through CheckByBook.exe beside the program. Under the test host, Mono
+        // The book check, through CheckByBook.exe beside the program. Under the test host, Mono
         // names the program after the assembly that asks for Application.ProductName.
         static readonly string ProgramName = typeof(CComhwalWp).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
 
@@ -150,7 +150,7 @@ namespace Backend.Tests
             Assert.Equal("", CRegistry.GetSetting(ProgramName, StoredKey(), ""));
         }
 
-        // Job 4: Publisher.xml beside the running program (here the test host, which has none).
+        // Publisher.xml beside the running program (here the test host, which has none).
         [Fact]
         public void PublisherXml_SettingsAreReadByName_WithDefaultsWhenMissing()
         {
@@ -166,7 +166,7 @@ namespace Backend.Tests
             Assert.Equal("", CPublisherXml.HomeUrl);
         }
 
-        // Jobs 5 and 6: the upload client against the site's upload pages.
+        // The upload client against the site's upload pages.
         static List<CUploadClientEventArgs> Completed;
 
         static CUploadClient NewUploadClient()
@@ -246,7 +246,7 @@ namespace Backend.Tests
             Assert.True(Completed[0].IsSuccess);
         }
 
-        // Job 7: the message, and the link that opens the site for this kind of program. Mono here cannot
+        // The message, and the link that opens the site for this kind of program. Mono here cannot
         // open an address with Process.Start (no browser, and its shell launcher fails), so the click is
         // followed to Process.Start, and the address it is handed is built as the handler builds it.
         [Fact]

@@ -14,7 +14,7 @@ namespace Backend.Tests
     [Collection("Site")]
     public class PrisaRioTests
     {
-        // Job 8: the data client for the site's Select page.
+        // The data client for the site's Select page.
         [Fact]
         public void GetXmlClient_RunsAProcedureOnTheSite_AndThrowsTheSitesError()
         {
@@ -32,7 +32,6 @@ namespace Backend.Tests
             Assert.Contains("uspNoSuchProcedure", Error.Message);
         }
 
-        // Job 9
         [Theory]
         [InlineData(WpResultHtmlItem.FootNote, "1")]          // OneOnly
         [InlineData(WpResultHtmlItem.Bookmark, "12")]         // OneOrTwo
@@ -44,7 +43,7 @@ namespace Backend.Tests
                 Assert.Equal(Grades.Contains(Grade.ToString()), CPrisaRio.IsInGrade(Grade, Item));
         }
 
-        // Job 10: the expiry check stays in force.
+        // The expiry check stays in force.
         [Fact]
         public void GetValidDateForComhwalWp_AnExpiredBookPassesMaxCountTimes_ThenFails()
         {
@@ -69,7 +68,6 @@ namespace Backend.Tests
             }
         }
 
-        // Job 11
         [Fact]
         public void GetValidIp_ThisMachineIsNotInTheRanges_AndNoAnswerFails()
         {
@@ -88,7 +86,7 @@ namespace Backend.Tests
             Assert.True(CFindRep.GetNumberFromVersionInfo("10.0") > CFindRep.GetNumberFromVersionInfo("9.255.255.255"));
         }
 
-        // Job 12: the 15-argument attribute (TestInternet) and the full one (ObsanorMedia).
+        // The 15-argument attribute (TestInternet) and the full one (ObsanorMedia).
         [Fact]
         public void GetUrlServer_GivesTheSitesAddressWithHttp()
         {
@@ -97,7 +95,6 @@ namespace Backend.Tests
             Assert.Equal("", SiteKindsAttribute.GetAttribute(SiteKinds.TestInternet).FriendUrlLogIn);
         }
 
-        // Job 13
         [Fact]
         public void GetFullPath_JoinsTheStepsWithSeparators_AndListsTheChildren()
         {
@@ -117,7 +114,6 @@ namespace Backend.Tests
             Assert.Contains("<ul><li><a title=\"\" href=\"/wp/log.aspx\" target=\"\">기록</a></li>", Html);
         }
 
-        // Job 14
         [Fact]
         public void WriteLog_AppendsADatedEntryToTheDaysFile()
         {
@@ -131,7 +127,7 @@ namespace Backend.Tests
             Assert.Equal("둘째", Lines[5]);
         }
 
-        // Job 15, on the stand-in SQL Server (stubs/sql_server.py) at localhost's default port.
+        // CConnection on the stand-in SQL Server (stubs/sql_server.py) at localhost's default port.
         [Fact]
         public void GetConnection_OpensOnLocalhost_AndIsRefusedAWrongPassword()
         {
