@@ -40,8 +40,7 @@ namespace JalbeZa
             if (FontUnderline)
                 fs |= FontStyle.Underline;
 
-            Font NewFont = new Font(FontName, fSize, fs);
-            return NewFont;
+            return new Font(FontName, fSize, fs);
         }
         /// <summary>
         /// rectF 영역 내에 s 문자열을 폰트를 font로 하여, brush색으로, 정중앙에 정렬하여 출력한다.
@@ -96,8 +95,7 @@ namespace JalbeZa
         {
             // The family is looked up by the WPF family's string form, which must be a name GDI+
             // can find or the constructor throws.
-            FontFamily ff = new FontFamily(ffFrom.ToString());
-            return ff;
+            return new FontFamily(ffFrom.ToString());
         }
 
         static public FontStyle ConvertFontStyleFromWpfToApp(System.Windows.FontStyle fsFrom, System.Windows.FontWeight fwFrom)
@@ -131,13 +129,11 @@ namespace JalbeZa
             // InvalidCastException.
             System.Windows.Media.Color col = ((System.Windows.Media.SolidColorBrush)brFrom).Color;
             System.Drawing.Color colApp = ConvertColorFromWpfToApp(col);
-            System.Drawing.Brush br = new System.Drawing.SolidBrush(colApp);
-            return br;
+            return new System.Drawing.SolidBrush(colApp);
         }
         static public System.Drawing.Color ConvertColorFromWpfToApp(System.Windows.Media.Color colFrom)
         {
-            System.Drawing.Color col = System.Drawing.Color.FromArgb(colFrom.A, colFrom.R, colFrom.G, colFrom.B);
-            return col;
+            return System.Drawing.Color.FromArgb(colFrom.A, colFrom.R, colFrom.G, colFrom.B);
         }
 
         #endregion
@@ -145,8 +141,7 @@ namespace JalbeZa
 
         static public System.Windows.Media.FontFamily ConvertFontFamilyFromAppToWpf(FontFamily ffFrom)
         {
-            System.Windows.Media.FontFamily ff = new System.Windows.Media.FontFamily(ffFrom.Name);
-            return ff;
+            return new System.Windows.Media.FontFamily(ffFrom.Name);
         }
 
         static public System.Windows.FontStyle ConvertFontStyleFromAppToWpf(FontStyle fsFrom)
@@ -181,13 +176,11 @@ namespace JalbeZa
             // Only a SolidBrush converts; other System.Drawing brushes fail this cast.
             System.Drawing.Color col = ((System.Drawing.SolidBrush)brFrom).Color;
             System.Windows.Media.Color colWpf = ConvertColorFromAppToWpf(col);
-            System.Windows.Media.Brush br = new System.Windows.Media.SolidColorBrush(colWpf);
-            return br;
+            return new System.Windows.Media.SolidColorBrush(colWpf);
         }
         static public System.Windows.Media.Color ConvertColorFromAppToWpf(System.Drawing.Color colFrom)
         {
-            System.Windows.Media.Color col = System.Windows.Media.Color.FromArgb(colFrom.A, colFrom.R, colFrom.G, colFrom.B);
-            return col;
+            return System.Windows.Media.Color.FromArgb(colFrom.A, colFrom.R, colFrom.G, colFrom.B);
         }
         #endregion
     }

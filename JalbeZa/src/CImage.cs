@@ -129,18 +129,18 @@ namespace JalbeZa
                 }
                 else
                 {
-                    char nCCount = (char)sl[sShapeString];
+                    char cFirst = (char)sl[sShapeString];
 
-                    if (hashtableNeedToFind.ContainsKey(nCCount))
-                        hashtableNeedToFind[nCCount] = (int)hashtableNeedToFind[nCCount] + 1;
+                    if (hashtableNeedToFind.ContainsKey(cFirst))
+                        hashtableNeedToFind[cFirst] = (int)hashtableNeedToFind[cFirst] + 1;
                     else
-                        hashtableNeedToFind.Add(nCCount, 1);
+                        hashtableNeedToFind.Add(cFirst, 1);
 
-                    int nCount = (int)hashtableNeedToFind[nCCount];
+                    int nCount = (int)hashtableNeedToFind[cFirst];
                     // Each first character gets at most 5 matches, so shapes shared by many
                     // characters, such as blank glyphs, are capped.
                     if (nCount <= 5)
-                        hashtableFound.Add(c, nCCount);
+                        hashtableFound.Add(c, cFirst);
                 }
             }
 

@@ -106,10 +106,9 @@ namespace JalbeZa
             using (Graphics g = Graphics.FromImage(bmCrop))
             {
                 Rectangle rect = new Rectangle(0, 0, BoxWidth, BoxHeight);
-                Rectangle rect2 = rect;
                 // Source and destination are the same top-left box-sized area, so this is a plain
                 // crop with no scaling.
-                g.DrawImage(bm, rect, rect2, GraphicsUnit.Pixel);
+                g.DrawImage(bm, rect, rect, GraphicsUnit.Pixel);
             }
 
             MirrorType mt = GetMirrorType(CornerType);
@@ -133,9 +132,8 @@ namespace JalbeZa
         }
         private static Rectangle GetRectForCircle(int PrevSize, int BoxWidth, int BoxHeight, int BorderWidth)
         {
-            Rectangle Rect = new Rectangle(PrevSize + BorderWidth / 2, PrevSize + BorderWidth / 2,
+            return new Rectangle(PrevSize + BorderWidth / 2, PrevSize + BorderWidth / 2,
                             BoxWidth * 2 - PrevSize * 2 - BorderWidth, BoxHeight * 2 - PrevSize * 2 - BorderWidth);
-            return Rect;
         }
 
         /// <summary>
@@ -181,7 +179,6 @@ namespace JalbeZa
             Bitmap bmp = new Bitmap(w, h);
 
             CRoundBorder[] aBorders = new CRoundBorder[] { Outer, Center, Inner };
-            int SizeSum = GetBorderWidthSum(new CRoundBorder[] { Outer, Center, Inner });
 
             using (Graphics g = Graphics.FromImage(bmp))
             {
