@@ -198,8 +198,7 @@ namespace PrisaRio
             string UrlSelect = CPath.Combine(UrlServer, Const.UrlSelect, '/');
             string UrlUpdate = CPath.Combine(UrlServer, Const.UrlUpdate, '/');
 
-            CXmlClient mXmlClient = new CXmlClient(UrlSelect, UrlUpdate, DbName, IsGet);
-            return mXmlClient;
+            return new CXmlClient(UrlSelect, UrlUpdate, DbName, IsGet);
         }
 
         /// <summary>
@@ -211,12 +210,11 @@ namespace PrisaRio
         }
 
         /// <summary>
-        /// Uses DbNameWeb and IsGet = false; the local variable only names the argument.
+        /// Uses DbNameWeb and IsGet = false.
         /// </summary>
         public static CXmlClient GetXmlClient(string UrlServer)
         {
-            bool IsGet = false;
-            return GetXmlClient(Const.DbNameWeb, UrlServer, IsGet);
+            return GetXmlClient(Const.DbNameWeb, UrlServer, false);
         }
 
         /// <summary>

@@ -27,8 +27,7 @@ namespace PrisaRio
             {
                 Directory.CreateDirectory(FolderToLog);
             }
-            string FullPath = FolderToLog + @"\" + DateTime.Now.ToString("yyyyMMdd") + LogType + ServiceType + ".log";
-            return FullPath;
+            return FolderToLog + @"\" + DateTime.Now.ToString("yyyyMMdd") + LogType + ServiceType + ".log";
         }
 
         static public void WriteLog(ServiceTypes ServiceType, ServiceLogTypes LogType, string Log)

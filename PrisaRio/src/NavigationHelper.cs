@@ -9,7 +9,7 @@ using System.Collections.Generic;
 
 namespace PrisaRio
 {
-    #region CPath Class
+    #region CInfoPath Classes
 
     public class CInfoPathRoot
     {
@@ -39,12 +39,12 @@ namespace PrisaRio
         /// </summary>
         public static CInfoPathParent Convert(CInfoPathNavigation Info)
         {
-            CInfoPathParent mInfo = new CInfoPathParent();
-            mInfo.Title = Info.Title;
-            mInfo.Description = Info.Description;
-            mInfo.Url = Info.Url;
-            mInfo.NewWindow = Info.NewWindow;
-            return mInfo;
+            CInfoPathParent Result = new CInfoPathParent();
+            Result.Title = Info.Title;
+            Result.Description = Info.Description;
+            Result.Url = Info.Url;
+            Result.NewWindow = Info.NewWindow;
+            return Result;
         }
     }
 
@@ -52,12 +52,12 @@ namespace PrisaRio
     {
         public static CInfoPathChild Convert(CInfoPathNavigation Info)
         {
-            CInfoPathChild mInfo = new CInfoPathChild();
-            mInfo.Title = Info.Title;
-            mInfo.Description = Info.Description;
-            mInfo.Url = Info.Url;
-            mInfo.NewWindow = Info.NewWindow;
-            return mInfo;
+            CInfoPathChild Result = new CInfoPathChild();
+            Result.Title = Info.Title;
+            Result.Description = Info.Description;
+            Result.Url = Info.Url;
+            Result.NewWindow = Info.NewWindow;
+            return Result;
         }
     }
     #endregion
