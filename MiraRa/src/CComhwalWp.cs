@@ -15,24 +15,24 @@ namespace MiraRa {
             try {
                 HwpVersion HwpVerHighest = CRegistry.GetHwpVersionHighest();
                 CXmlClient xcNoticeBoard = CPrisaRio.GetXmlClient("http://www.gradingsite.example", true);
-                SqlParameter[] Params1 = new SqlParameter[]{
+                SqlParameter[] Params = new SqlParameter[]{
                     new SqlParameter("@SiteKind", SiteKind),
                     new SqlParameter("@SeriesSeq", SeriesSeq),
                     new SqlParameter("@HwpVersion", (int)HwpVerHighest)
                 };
-                SqlParameter[] PramasOut = new SqlParameter[] { 
+                SqlParameter[] ParamsOut = new SqlParameter[] { 
                     new SqlParameter("@CurrentDateTimeIs", SqlDbType.DateTime)
                 };
-                System.Data.DataTable dtDesignPopup = xcNoticeBoard.ExecDataTable("uspGetDesignPopupCurrentWp", Params1, ref PramasOut);
-                CurrentDateTimeIs = (DateTime)PramasOut[0].Value;
+                System.Data.DataTable dtDesignPopup = xcNoticeBoard.ExecDataTable("uspGetDesignPopupCurrentWp", Params, ref ParamsOut);
+                CurrentDateTimeIs = (DateTime)ParamsOut[0].Value;
                 if (dtDesignPopup.Rows.Count == 0) {
                     return;
                 }
                 System.Data.DataRow dr1 = dtDesignPopup.Rows[0];
                 string Caption = (string)dr1["Caption"];
                 string Content = (string)dr1["Content"];
-                bool indcutIs = DateForNotToday.Date == CurrentDateTimeIs.Date;
-                if (!indcutIs) {
+                bool IsHiddenToday = DateForNotToday.Date == CurrentDateTimeIs.Date;
+                if (!IsHiddenToday) {
                     frmDesignPopup Fdp = new frmDesignPopup(Caption, Content);
                     DialogResult dr = Fdp.ShowDialog();
                     Fdp.Dispose();
@@ -45,8 +45,7 @@ namespace MiraRa {
                     IsExpiredIs = true;
                 }
             } catch (Exception ex) {
-                CLog lg = new CLog();
-                lg.WriteLog(ex);
+                new CLog().WriteLog(ex);
             }
         }
         static public bool GetIsValidBook(DateTime CurrentDateTime, out string ErrMsgIs) {

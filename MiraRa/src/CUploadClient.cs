@@ -62,12 +62,10 @@ namespace MiraRa {
             CopyUploaded(UrlServer, UploadType, UploadType, KeyFrom, KeyTo, Tag);
         }
         public void CopyUploaded(string UrlServer, UploadTypes UploadTypeFrom, UploadTypes UploadTypeTo, object KeyFrom, object KeyTo) {
-            object Tag = null;
-            CopyUploaded(UrlServer, UploadTypeFrom, UploadTypeTo, KeyFrom, KeyTo, Tag);
+            CopyUploaded(UrlServer, UploadTypeFrom, UploadTypeTo, KeyFrom, KeyTo, null);
         }
         public void CopyUploaded(string UrlServer, UploadTypes UploadType, object KeyFrom, object KeyTo) {
-            object Tag = null;
-            CopyUploaded(UrlServer, UploadType, UploadType, KeyFrom, KeyTo, Tag);
+            CopyUploaded(UrlServer, UploadType, UploadType, KeyFrom, KeyTo, null);
         }
         void RequestProceed(IAsyncResult asyncResult) {
             MySendInfo sendInfo = (MySendInfo)asyncResult.AsyncState;

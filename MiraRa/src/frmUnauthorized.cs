@@ -13,9 +13,7 @@ namespace MiraRa {
             CQueryString qs = new CQueryString(CPath.PrefixHttp(lnkTestInternet.Text));
 
             qs["AppType"] = ClientAppType.ComhwalWp.ToString();
-            string uri = qs.PathAndQuery;
-
-            Process.Start(uri);
+            Process.Start(qs.PathAndQuery);
         }
         private void btnOk_Click(object sender, EventArgs e) {
             this.Close();
