@@ -34,7 +34,7 @@ namespace MiraRa {
             mSyncContext = SynchronizationContext.Current;
         }
         public void UploadFile(string UrlServer, UploadTypes UploadType, int Seq, string FileName, byte[] FileContent, object Tag) {
-            string ReqUrl = UrlServer + "/tool/Upload.aspx";
+            string ReqUrl = UrlServer + CPrisaRio.Const.UrlUpload;
             mUrl = string.Concat(ReqUrl, "?UploadType=", UploadType.ToString(), "&Seq=", Seq.ToString(), "&FileName=", Uri.EscapeDataString(FileName));
 
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new System.Uri(mUrl));
@@ -49,7 +49,7 @@ namespace MiraRa {
             UploadFile(UrlServer, UploadType, Seq, FileName, FileContent, null);
         }
         public void CopyUploaded(string UrlServer, UploadTypes UploadTypeFrom, UploadTypes UploadTypeTo, object KeyFrom, object KeyTo, object Tag) {
-            string ReqUrl = UrlServer + "/tool/CopyUploaded.aspx";
+            string ReqUrl = UrlServer + CPrisaRio.Const.UrlCopyUploaded;
             string url = string.Concat(ReqUrl, "?UploadTypeFrom=", UploadTypeFrom.ToString(), "&UploadTypeTo=", UploadTypeTo.ToString(), "&KeyFrom=", KeyFrom.ToString(), "&KeyTo=", KeyTo.ToString());
 
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new System.Uri(url));
