@@ -77,7 +77,7 @@ namespace JalbeZa
             bmpTemp.Save(sTempFile, ImageFormat.Bmp);
             bmpTemp.Dispose();
 
-            Bitmap bm = (Bitmap)Bitmap.FromFile(sTempFile);
+            Image bm = Image.FromFile(sTempFile);
             Graphics g = Graphics.FromImage(bm);
 
             SizeF sz = g.MeasureString(mText, mFont);

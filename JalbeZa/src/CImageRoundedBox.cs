@@ -111,9 +111,7 @@ namespace JalbeZa
                 g.DrawImage(bm, rect, rect, GraphicsUnit.Pixel);
             }
 
-            MirrorType mt = GetMirrorType(CornerType);
-
-            return CImage.Mirror(bmCrop, mt);
+            return CImage.Mirror(bmCrop, GetMirrorType(CornerType));
         }
         private static MirrorType GetMirrorType(CornerType CornerType)
         {
