@@ -358,9 +358,9 @@ namespace JalbeZa
                         }
                         catch (Exception)
                         {
-                            string MsgMassage = ui.PathFileToUpdate + "이 압축 해제되지 못했습니다.";
+                            string MsgErr = ui.PathFileToUpdate + "이 압축 해제되지 못했습니다.";
 
-                            MessageBox.Show(MsgMassage, "알림",
+                            MessageBox.Show(MsgErr, "알림",
                                     MessageBoxButtons.OK, MessageBoxIcon.Information,
                                     MessageBoxDefaultButton.Button1);
                         }
@@ -416,9 +416,9 @@ namespace JalbeZa
                         }
                         catch (Exception)
                         {
-                            string MsgMassage = ui.PathFileToUpdate + "이 레지스트리에 등록되지 못했습니다.";
+                            string MsgErr = ui.PathFileToUpdate + "이 레지스트리에 등록되지 못했습니다.";
 
-                            MessageBox.Show(MsgMassage, "알림",
+                            MessageBox.Show(MsgErr, "알림",
                                     MessageBoxButtons.OK, MessageBoxIcon.Information,
                                     MessageBoxDefaultButton.Button1);
                         }
@@ -868,25 +868,25 @@ namespace JalbeZa
                 }
             }
 
-            string ZiptFile = ZipPrefix + System.IO.Path.GetFileNameWithoutExtension(fi.FullName) + "." + Time + ".zip";
+            string ZipUrl = ZipPrefix + System.IO.Path.GetFileNameWithoutExtension(fi.FullName) + "." + Time + ".zip";
 
-            string ZiptPath = Server.MapPath(ZiptFile);
+            string ZipPath = Server.MapPath(ZipUrl);
 
-            if ((System.IO.File.Exists(ZiptPath)))
+            if ((System.IO.File.Exists(ZipPath)))
             {
-                return new FileInfo(ZiptPath);
+                return new FileInfo(ZipPath);
             }
 
             if ((IsFolder))
             {
-                CreateZip(ZiptPath, fi.FullName, true, "*", aDisallowedFile);
+                CreateZip(ZipPath, fi.FullName, true, "*", aDisallowedFile);
             }
             else
             {
-                CreateZip(ZiptPath, System.IO.Path.GetDirectoryName(fi.FullName), false, fi.Name, aDisallowedFile);
+                CreateZip(ZipPath, System.IO.Path.GetDirectoryName(fi.FullName), false, fi.Name, aDisallowedFile);
             }
 
-            return new FileInfo(ZiptPath);
+            return new FileInfo(ZipPath);
         }
 
         private static void CreateZip(string ZipFullPath, string SourceFolder, bool Recurse, string FileFilter, string[] aDisallowedFile)
