@@ -256,17 +256,17 @@ namespace PrisaRio
 
             for (int i = 0, iLen = aParam.Length; i < iLen; i++)
             {
-                SqlDbType SqlDatType = CAdo.ConvertAdoTypeToSqlDbType(Rs.Fields[i].Type);
-                switch (SqlDatType)
+                SqlDbType SqlType = CAdo.ConvertAdoTypeToSqlDbType(Rs.Fields[i].Type);
+                switch (SqlType)
                 {
                     case SqlDbType.Char:
                     case SqlDbType.NChar:
                     case SqlDbType.NVarChar:
                     case SqlDbType.VarChar:
-                        aParam[i] = new SqlParameter(Rs.Fields[i].Name, SqlDatType, 4000);
+                        aParam[i] = new SqlParameter(Rs.Fields[i].Name, SqlType, 4000);
                         break;
                     default:
-                        aParam[i] = new SqlParameter(Rs.Fields[i].Name, SqlDatType);
+                        aParam[i] = new SqlParameter(Rs.Fields[i].Name, SqlType);
                         break;
                 }
                 aParam[i].Value = Rs.Fields[i].Value;
@@ -281,17 +281,17 @@ namespace PrisaRio
 
             for (int i = 0, iLen = aParam.Length; i < iLen; i++)
             {
-                SqlDbType SqlDatType = CType.ConvertDotNetTypeToSqlDbType(dt.Columns[i].DataType);
-                switch (SqlDatType)
+                SqlDbType SqlType = CType.ConvertDotNetTypeToSqlDbType(dt.Columns[i].DataType);
+                switch (SqlType)
                 {
                     case SqlDbType.Char:
                     case SqlDbType.NChar:
                     case SqlDbType.NVarChar:
                     case SqlDbType.VarChar:
-                        aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, SqlDatType, 4000);
+                        aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, SqlType, 4000);
                         break;
                     default:
-                        aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, SqlDatType);
+                        aParam[i] = new SqlParameter(dt.Columns[i].ColumnName, SqlType);
                         break;
                 }
                 aParam[i].Value = dt.Rows[0][i];
